@@ -316,7 +316,7 @@ namespace caisse
 
                 // The sum covers every line of the table, so duplicate articles are counted once
                 // per line.
-                SQLiteCommand cmd = new SQLiteCommand("select sum(prix) from '" + table + "'",con);
+                SQLiteCommand cmd = new SQLiteCommand("select total(prix) from '" + table + "'",con);
                 total = DecimalSeparator.Separator(Convert.ToDouble(cmd.ExecuteScalar()),false);
 
                 cmd.Dispose();
@@ -486,7 +486,7 @@ namespace caisse
                 SQLiteConnection con = new SQLiteConnection(cs);
                 con.Open();
 
-                SQLiteCommand cmd = new SQLiteCommand("select sum(prix) from '" + table + "' where date_heure between @date1 and @date2", con);
+                SQLiteCommand cmd = new SQLiteCommand("select total(prix) from '" + table + "' where date_heure between @date1 and @date2", con);
                 cmd.Parameters.AddWithValue("@date1", ConvDate.ToUs(date1));
                 cmd.Parameters.AddWithValue("@date2", ConvDate.ToUs(date2));
                 total = DecimalSeparator.Separator(Convert.ToDouble(cmd.ExecuteScalar()),false);
@@ -677,7 +677,7 @@ namespace caisse
             }
             catch (Exception e)
             {
-                MessageBox.Show("db afficherstock " + e.Message);
+                MessageBox.Show("db afficherdosestock " + e.Message);
             }
 
             return list;
@@ -865,10 +865,8 @@ namespace caisse
 
                 list = new List<string>();
 
-                // The inner grouping here selects Historique.id directly rather than max(). For a
-                // group holding several ids, SQLite then takes the id from an arbitrary row of
-                // that group.
-                SQLiteCommand cmd = new SQLiteCommand("select a.composition, a.calcul, a.unite , case a.unite when 'g' then cast(a.calcul as real)/1000 when 'cl' then cast(a.calcul as real)/100 end calculconv, case a.unite when 'g' then 'kg' when 'cl' then 'litre' end calculunite from (select distinct c.composition,sum(c.calc) as calcul, c.unite from (select distinct compte, article, composition, dose, unite, compte * dose as calc, unite   from (select distinct count(article) as compte, article, Historique.id  from Historique where date_heure between @date1 and @date2 group by article, prix) as t, (select id, composition, dose , unite from DoseStock) as b where b.id = t.id order by article) as c group by c.composition) as a", con);
+                // As in calculstock, max(Historique.id) picks one id per group for the join.
+                SQLiteCommand cmd = new SQLiteCommand("select a.composition, a.calcul, a.unite , case a.unite when 'g' then cast(a.calcul as real)/1000 when 'cl' then cast(a.calcul as real)/100 end calculconv, case a.unite when 'g' then 'kg' when 'cl' then 'litre' end calculunite from (select distinct c.composition,sum(c.calc) as calcul, c.unite from (select distinct compte, article, composition, dose, unite, compte * dose as calc, unite   from (select distinct count(article) as compte, article, max(Historique.id) as id  from Historique where date_heure between @date1 and @date2 group by article, prix) as t, (select id, composition, dose , unite from DoseStock) as b where b.id = t.id order by article) as c group by c.composition) as a", con);
                 cmd.Parameters.AddWithValue("@date1", ConvDate.ToUs(date1));
                 cmd.Parameters.AddWithValue("@date2", ConvDate.ToUs(date2));
                 SQLiteDataReader rdr = cmd.ExecuteReader();
