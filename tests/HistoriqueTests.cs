@@ -17,8 +17,9 @@ namespace caisse
             string debut = jour + " 00:00:00.000", fin = jour + " 23:59:59.999";
 
             Assert.Equal(new List<string> { jour }, db.afficherhistoriquedate("Historique"));
-            Assert.Equal(3, db.afficherhistorique("Historique", debut, fin).Count);
-            Assert.StartsWith("Thé;2,50;" + jour + " ", db.afficherhistorique("Historique", debut, fin)[2]);
+            List<string> ventes = db.afficherhistorique("Historique", debut, fin);
+            Assert.Equal(3, ventes.Count);
+            Assert.StartsWith("Thé;2,50;" + jour + " ", ventes[2]);
             Assert.Equal("4,90", db.historiquetotal("Historique", debut, fin));
             Assert.Equal(new List<string> { "2;Café;1,20;2,40", "1;Thé;2,50;2,50" }, db.historiquestat("Historique", debut, fin));
 
