@@ -524,6 +524,7 @@ namespace caisse
                 }
 
                 cmd.Dispose();
+                rdr.Close();
                 con.Close();
             }
             catch (Exception e)
@@ -855,6 +856,7 @@ namespace caisse
         /// <summary>
         /// Sums calc per ingredient across all articles. 'g' is then divided by 1000 into kg, and
         /// 'cl' by 100 into litres. For example, 250 g gives 0.25 kg, and 150 cl gives 1.5 litre.
+        /// Any other unit is kept as it is.
         /// </summary>
         public List<string> calculstockconso(string date1, string date2)
         {
@@ -866,7 +868,7 @@ namespace caisse
                 list = new List<string>();
 
                 // As in calculstock, max(Historique.id) picks one id per group for the join.
-                SQLiteCommand cmd = new SQLiteCommand("select a.composition, a.calcul, a.unite , case a.unite when 'g' then cast(a.calcul as real)/1000 when 'cl' then cast(a.calcul as real)/100 end calculconv, case a.unite when 'g' then 'kg' when 'cl' then 'litre' end calculunite from (select distinct c.composition,sum(c.calc) as calcul, c.unite from (select distinct compte, article, composition, dose, unite, compte * dose as calc, unite   from (select distinct count(article) as compte, article, max(Historique.id) as id  from Historique where date_heure between @date1 and @date2 group by article, prix) as t, (select id, composition, dose , unite from DoseStock) as b where b.id = t.id order by article) as c group by c.composition) as a", con);
+                SQLiteCommand cmd = new SQLiteCommand("select a.composition, a.calcul, a.unite , case a.unite when 'g' then cast(a.calcul as real)/1000 when 'cl' then cast(a.calcul as real)/100 else a.calcul end calculconv, case a.unite when 'g' then 'kg' when 'cl' then 'litre' else a.unite end calculunite from (select distinct c.composition,sum(c.calc) as calcul, c.unite from (select distinct compte, article, composition, dose, unite, compte * dose as calc, unite   from (select distinct count(article) as compte, article, max(Historique.id) as id  from Historique where date_heure between @date1 and @date2 group by article, prix) as t, (select id, composition, dose , unite from DoseStock) as b where b.id = t.id order by article) as c group by c.composition) as a", con);
                 cmd.Parameters.AddWithValue("@date1", ConvDate.ToUs(date1));
                 cmd.Parameters.AddWithValue("@date2", ConvDate.ToUs(date2));
                 SQLiteDataReader rdr = cmd.ExecuteReader();

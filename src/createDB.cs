@@ -55,13 +55,13 @@ namespace caisse
                 if (i == 8) sql = "insert into Config (param,valeur) values ('Epson TM-T20II',0)";
 
 
-                // A new command is built each pass; only the last one is disposed below.
+                // A new command is built and disposed each pass.
                 command = new SQLiteCommand(sql, db);
                 command.ExecuteNonQuery();
+                command.Dispose();
 
             }
 
-            command.Dispose();
             db.Close();
         }
 

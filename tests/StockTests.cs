@@ -57,6 +57,7 @@ namespace caisse
             db.ajouterdosestock("DoseStock", "1", "Rhum", "4", "cl");
             db.ajouterdosestock("DoseStock", "2", "Rhum", "5", "cl");
             db.ajouterdosestock("DoseStock", "3", "Steak", "150", "g");
+            db.ajouterdosestock("DoseStock", "3", "Pain", "1", "u");
             db.ajouterhistorique("Historique", "1", "Mojito", "7,50");
             db.ajouterhistorique("Historique", "2", "Mojito", "7,50");
             db.ajouterhistorique("Historique", "3", "Burger", "9");
@@ -64,8 +65,8 @@ namespace caisse
             string jour = DateTime.Now.ToString("dd/MM/yyyy");
             string debut = jour + " 00:00:00.000", fin = jour + " 23:59:59.999";
 
-            Assert.Equal(new List<string> { "2;Burger;Steak;150,00;g;300,00;g", "2;Mojito;Rhum;5,00;cl;10,00;cl" }, db.calculstock(debut, fin));
-            Assert.Equal(new List<string> { "Rhum;10,00;cl;0,100;litre", "Steak;300,00;g;0,300;kg" }, db.calculstockconso(debut, fin));
+            Assert.Equal(new List<string> { "2;Burger;Pain;1,00;u;2,00;u", "2;Burger;Steak;150,00;g;300,00;g", "2;Mojito;Rhum;5,00;cl;10,00;cl" }, db.calculstock(debut, fin));
+            Assert.Equal(new List<string> { "Pain;2,00;u;2,000;u", "Rhum;10,00;cl;0,100;litre", "Steak;300,00;g;0,300;kg" }, db.calculstockconso(debut, fin));
         }
     }
 }
