@@ -26,10 +26,9 @@ namespace caisse
         string total;
         string cs;
         /// <summary>
-        /// Also receives the printer setting in configepson, so it holds whichever of the two
-        /// settings was read last.
+        /// The setting read last, by configtva or configepson.
         /// </summary>
-        string tva;
+        string valeur;
 
         public Database()
         {
@@ -344,7 +343,7 @@ namespace caisse
                 // In SQLite, like without wildcards matches the whole value, ignoring ASCII case.
                 // Only the first matching row's value is returned.
                 SQLiteCommand cmd = new SQLiteCommand("select valeur from '" + table + "' where param like 'TVA'", con);
-                tva = cmd.ExecuteScalar().ToString();
+                valeur = cmd.ExecuteScalar().ToString();
 
                 cmd.Dispose();
                 con.Close();
@@ -354,7 +353,7 @@ namespace caisse
                 MessageBox.Show("db configtva " + e.Message);
             }
 
-            return tva;
+            return valeur;
         }
 
         public string configepson(string table)
@@ -367,7 +366,7 @@ namespace caisse
                 // The printer setting is keyed by the printer model name as stored in the param
                 // column.
                 SQLiteCommand cmd = new SQLiteCommand("select valeur from '" + table + "' where param like 'Epson TM-T20II'", con);
-                tva = cmd.ExecuteScalar().ToString();
+                valeur = cmd.ExecuteScalar().ToString();
 
                 cmd.Dispose();
                 con.Close();
@@ -377,7 +376,7 @@ namespace caisse
                 MessageBox.Show("db configepson " + e.Message);
             }
 
-            return tva;
+            return valeur;
         }
 
         #endregion
